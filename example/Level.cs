@@ -1,0 +1,48 @@
+// The host's part: builds in code the level "level" and the prefabs that the scripts load by name.
+using UnityEngine;
+
+public static class Level
+{
+	// registers the level and loads it, at 60 frames a second
+	public static void Load()
+	{
+		Time.deltaTime = 1 / 60f;
+		Engine.levels["level"] = Build;
+		Engine.Load("level");
+	}
+
+	static void Build()
+	{
+		new GameObject("Main Camera").AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+		Sprite("background").AddComponent<backgroundScript>();
+		new GameObject("AIManager").AddComponent<AIManagerScript>();
+		new GameObject("HUD").AddComponent<UIScript>();
+		GameObject player = new GameObject("player");
+		player.AddComponent<playerScript>();
+		new GameObject("playerController").transform.parent = player.transform;
+		Sprite("playerModel").AddComponent<playerCollisionScript>().transform.parent = player.transform;
+
+		GameObject enemy = Sprite("Enemy");
+		enemy.AddComponent<enemyScript>();
+		new GameObject("goTo").transform.parent = enemy.transform;
+		Engine.Asset(enemy);
+		GameObject bullet = Sprite("bullet");
+		bullet.tag = "bullet";
+		bullet.AddComponent<bulletScript>();
+		Engine.Asset(bullet);
+		GameObject enemyBullet = Sprite("enemyBullet");
+		enemyBullet.tag = "enemyBullet";
+		enemyBullet.AddComponent<enemyBulletScript>();
+		Engine.Asset(enemyBullet);
+		Engine.Asset(new Texture2D { name = "healthTexture" });
+		Engine.Asset(new Texture2D { name = "healthBackground" });
+	}
+
+	// an object with a blank placeholder sprite
+	static GameObject Sprite(string name)
+	{
+		GameObject obj = new GameObject(name);
+		obj.AddComponent<SpriteRenderer>();
+		return obj;
+	}
+}

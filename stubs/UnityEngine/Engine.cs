@@ -1,0 +1,102 @@
+// Stands in for the Unity engine: the frame loop that the host drives, time, input and assets.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	// the host's side of the engine: it builds levels, holds keys and runs frames
+	public static class Engine
+	{
+		public static readonly List<GameObject> scene = new List<GameObject>();
+		public static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
+		public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+		internal static readonly List<GameObject> doomed = new List<GameObject>();
+		static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
+
+		// an asset for Resources.Load; a prefab leaves the scene
+		public static void Asset(Object asset)
+		{
+			(asset as GameObject)?.Remove(false);
+			assets[asset.name] = asset;
+		}
+
+		// destroys every object of the scene and builds the level anew
+		public static void Load(string name)
+		{
+			foreach (GameObject obj in scene.ToList())
+				obj.Remove(true);
+			levels[name]();
+		}
+
+		public static void Frame()
+		{
+			Time.time += Time.deltaTime;
+			foreach (MonoBehaviour behaviour in Behaviours())
+				if (started.Add(behaviour))
+					behaviour.SendMessage("Start");
+			foreach (MonoBehaviour behaviour in Behaviours())
+				if (started.Contains(behaviour))
+					behaviour.SendMessage("Update");
+			foreach (GameObject obj in doomed)
+				obj.Remove(true);
+			doomed.Clear();
+			started.RemoveWhere(behaviour => !behaviour.gameObject);
+		}
+
+		static List<MonoBehaviour> Behaviours() => scene.SelectMany(obj => obj.behaviours).ToList();
+	}
+
+	public static class Time
+	{
+		public static float time, deltaTime;
+	}
+
+	public enum KeyCode { Space, Escape, A, D, R, S, W, Alpha1, Alpha2, Alpha3, Alpha4, LeftControl }
+
+	public static class Input
+	{
+		public static bool GetKey(KeyCode key) => Engine.keys.Contains(key);
+	}
+
+	public static class Resources
+	{
+		public static Object Load(string path) => Engine.assets.GetValueOrDefault(path);
+	}
+
+	public static class Application
+	{
+		public static void Quit()
+		{
+		}
+
+		public static void LoadLevel(string name)
+		{
+		}
+	}
+
+	public static class Screen
+	{
+		public const int width = 800, height = 600;
+	}
+
+	public static class GUI
+	{
+		public static void BeginGroup(Rect position)
+		{
+		}
+
+		public static void EndGroup()
+		{
+		}
+
+		public static void Box(Rect position, Texture2D image, GUIStyle style)
+		{
+		}
+
+		public static void Box(Rect position, string text)
+		{
+		}
+	}
+}

@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// the engine is static
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class GameTests
+{
+	// the example's level after its first frame
+	static void Load()
+	{
+		Level.Load();
+		Run(1 / 60f);
+	}
+
+	// holds the keys for that many seconds of frames
+	static void Run(float seconds, params KeyCode[] keys)
+	{
+		Engine.keys.Clear();
+		Engine.keys.UnionWith(keys);
+		for (int i = 0; i < System.Math.Round(seconds * 60); i++)
+			Engine.Frame();
+	}
+
+	// the example's level with one enemy at (x, y) in place of the grid, after its first frame
+	static GameObject Enemy(float x, float y)
+	{
+		Level.Load();
+		Engine.scene.Remove(GameObject.Find("AIManager"));
+		GameObject enemy = Object.Instantiate(Resources.Load("Enemy") as GameObject, new Vector3(x, y, 0.95f), Quaternion.identity);
+		Run(1 / 60f);
+		return enemy;
+	}
+
+	static GameObject[] All(string name) => Engine.scene.Where(obj => obj.name == name).ToArray();
+	static Transform Find(string name) => GameObject.Find(name).transform;
+
+	[Fact]
+	public void StartSpawnsTheSixBySixGrid()
+	{
+		Load();
+		var grid = from x in Enumerable.Range(-3, 6) from y in Enumerable.Range(-3, 6) select (x * 6f, y * 6f);
+		Assert.Equal(grid, All("Enemy").Select(enemy => (enemy.transform.position.x, enemy.transform.position.y)).OrderBy(cell => cell));
+	}
+
+	[Fact]
+	public void WAndSSetTheSpeedAndAAndDTurn()
+	{
+		Enemy(40, 40);
+		Transform controller = Find("playerController");
+		Run(3, KeyCode.W);
+		Vector3 from = controller.position;
+		Run(1);
+		Assert.Equal(4, Vector3.Distance(from, controller.position), 2);
+		Assert.True(Vector3.Distance(Find("playerModel").position, controller.position) < 2);
+		Assert.True(Vector3.Distance(Camera.main.transform.position, controller.position + new Vector3(0, 0, -10)) < 3);
+		Run(5, KeyCode.S);
+		from = controller.position;
+		Run(1);
+		Assert.Equal(0.5, Vector3.Distance(from, controller.position), 2);
+		Run(1, KeyCode.A);
+		Assert.True(controller.up.x < -0.3f);
+		Run(2, KeyCode.D);
+		Assert.True(controller.up.x > 0.3f);
+	}
+
+	[Fact]
+	public void EachWeaponFiresItsDamageAtItsDelay()
+	{
+		var weapons = new[] { (KeyCode.Alpha1, 5, 0.15f, KeyCode.Space), (KeyCode.Alpha2, 10, 0.35f, KeyCode.LeftControl), (KeyCode.Alpha3, 30, 0.6f, KeyCode.Space), (KeyCode.Alpha4, 50, 1.25f, KeyCode.Space) };
+		foreach (var (weapon, damage, delay, fire) in weapons)
+		{
+			Enemy(40, 40);
+			var shots = new HashSet<GameObject>();
+			for (int i = 0; i < delay * 150; i++)
+			{
+				Run(1 / 60f, weapon, fire);
+				shots.UnionWith(Engine.scene.Where(obj => obj.tag == "bullet"));
+			}
+			Assert.Equal(3, shots.Count);
+			Assert.All(shots, shot => Assert.Equal(damage, shot.GetComponent<bulletScript>().GetDamage()));
+		}
+	}
+
+	[Fact]
+	public void BulletsFlyAlongTheirUpAxisUntilTheirLifetimeEnds()
+	{
+		Load();
+		foreach (var (name, speed, lifetime) in new[] { ("bullet", 10f, 1f), ("enemyBullet", 7f, 1.3f) })
+		{
+			Vector3 right = new Vector3(1, 0, 0);
+			GameObject bullet = Object.Instantiate(Resources.Load(name) as GameObject, new Vector3(50, 50, 0), Quaternion.LookRotation(Vector3.forward, right));
+			Run(1 / 60f);
+			Vector3 from = bullet.transform.position;
+			Run(0.5f);
+			Assert.Equal(speed * 0.5f, Vector3.Dot(bullet.transform.position - from, right), 3);
+			Run(lifetime - 0.5f - 2 / 60f);
+			Assert.True(bullet);
+			Run(4 / 60f);
+			Assert.False(bullet);
+		}
+	}
+}
