@@ -34,6 +34,16 @@ public class GameTests
 		return enemy;
 	}
 
+	static playerScript Player => GameObject.Find("player").GetComponent<playerScript>();
+
+	// a bullet of the given kind and damage, fired from where the target is
+	static GameObject Shoot(string kind, int damage, Transform target)
+	{
+		GameObject bullet = Object.Instantiate(Resources.Load(kind) as GameObject, target.position, Quaternion.identity);
+		bullet.GetComponent<bulletScript>().SetDamage(damage);
+		return bullet;
+	}
+
 	static GameObject[] All(string name) => Engine.scene.Where(obj => obj.name == name).ToArray();
 	static Transform Find(string name) => GameObject.Find(name).transform;
 
@@ -101,5 +111,54 @@ public class GameTests
 			Run(4 / 60f);
 			Assert.False(bullet);
 		}
+	}
+
+	[Fact]
+	public void ABulletThatKillsAnEnemyScoresAPoint()
+	{
+		GameObject enemy = Enemy(0, 20);
+		Vector3 size = enemy.transform.localScale;
+		// a contact counts once while the two overlap, so a 5 damage bullet leaves the enemy alive
+		Shoot("bullet", 5, enemy.transform);
+		Run(0.5f);
+		Assert.True(enemy);
+		Shoot("bullet", 50, enemy.transform);
+		Run(3 / 60f);
+		Assert.True(enemy.transform.localScale.x > size.x);
+		Assert.True(enemy.GetComponent<SpriteRenderer>().color.a < 1);
+		Run(0.5f);
+		Assert.False(enemy);
+		Assert.Empty(All("goTo"));
+		Assert.Equal(1, Player.GetScore());
+	}
+
+	[Fact]
+	public void AnEnemyBulletHitsThePlayerOnceAndTintsIt()
+	{
+		Enemy(40, 40);
+		Transform model = Find("playerModel");
+		GameObject bullet = Shoot("enemyBullet", 2, model);
+		Run(1 / 60f);
+		Assert.Equal(98, Player.GetHealth());
+		Assert.False(bullet);
+		Assert.True(model.GetComponent<SpriteRenderer>().color.g < 1);
+		Run(2.1f);
+		Assert.Equal(Color.white, model.GetComponent<SpriteRenderer>().color);
+	}
+
+	[Fact]
+	public void ThePlayerDiesAndTheEnemiesStop()
+	{
+		GameObject enemy = Enemy(0, 8);
+		Player.TakeDamage(100);
+		Run(3 / 60f);
+		Assert.True(Find("playerModel").localScale.x > 1);
+		Assert.True(Find("playerModel").GetComponent<SpriteRenderer>().color.a < 1);
+		Run(1);
+		Assert.Null(GameObject.Find("player"));
+		Vector3 at = enemy.transform.position;
+		Run(2);
+		Assert.Equal(at, enemy.transform.position);
+		Assert.Empty(Engine.scene.Where(obj => obj.tag == "enemyBullet"));
 	}
 }

@@ -14,6 +14,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		internal static readonly List<GameObject> doomed = new List<GameObject>();
 		static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
+		static HashSet<(GameObject, GameObject)> touching = new HashSet<(GameObject, GameObject)>();
 
 		// an asset for Resources.Load; a prefab leaves the scene
 		public static void Asset(Object asset)
@@ -36,6 +37,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour behaviour in Behaviours())
 				if (started.Add(behaviour))
 					behaviour.SendMessage("Start");
+			Contacts();
 			foreach (MonoBehaviour behaviour in Behaviours())
 				if (started.Contains(behaviour))
 					behaviour.SendMessage("Update");
@@ -43,6 +45,26 @@ namespace UnityEngine
 				obj.Remove(true);
 			doomed.Clear();
 			started.RemoveWhere(behaviour => !behaviour.gameObject);
+		}
+
+		// tells both objects of each pair of colliders that starts to overlap in x and y
+		static void Contacts()
+		{
+			List<GameObject> bodies = scene.Where(obj => obj.GetComponent<CircleCollider2D>() != null).ToList();
+			var now = new HashSet<(GameObject, GameObject)>();
+			for (int i = 0; i < bodies.Count; i++)
+				for (int j = i + 1; j < bodies.Count; j++)
+				{
+					GameObject a = bodies[i], b = bodies[j];
+					Vector3 gap = a.transform.position - b.transform.position;
+					gap.z = 0;
+					if (gap.magnitude < a.GetComponent<CircleCollider2D>().scaledRadius + b.GetComponent<CircleCollider2D>().scaledRadius && now.Add((a, b)) && !touching.Contains((a, b)))
+					{
+						a.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = b });
+						b.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = a });
+					}
+				}
+			touching = now;
 		}
 
 		static List<MonoBehaviour> Behaviours() => scene.SelectMany(obj => obj.behaviours).ToList();

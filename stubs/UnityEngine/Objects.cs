@@ -167,6 +167,14 @@ namespace UnityEngine
 		public static Camera main => Engine.scene.Select(obj => obj.GetComponent<Camera>()).FirstOrDefault(camera => camera != null);
 	}
 
+	public class CircleCollider2D : Component
+	{
+		public float radius = 0.5f;
+
+		// the radius scaled by the object's size
+		internal float scaledRadius => radius * Math.Max(Math.Abs(transform.localScale.x), Math.Abs(transform.localScale.y));
+	}
+
 	public class Collision2D
 	{
 		public GameObject gameObject;
