@@ -74,9 +74,9 @@ public class enemyScript : MonoBehaviour {
 			Vector3 direction = m_goTo.transform.position - transform.position;
 			direction = direction.normalized;
 
-			float angleDiff = Vector3.Dot(lookAt, direction);
-			// The dot product is cosine-based and is never signed by the side the target is on, so
-			// the enemy always turns the same way and circles the target.
+			float angleDiff = Vector3.Cross(lookAt, direction).z;
+			// The cross product's z is the sine, signed by the side the target is on, so the enemy
+			// turns toward the target.
 			transform.Rotate(new Vector3(0, 0, Mathf.Rad2Deg * angleDiff));
 
 

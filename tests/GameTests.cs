@@ -159,6 +159,49 @@ public class GameTests
 		Vector3 at = enemy.transform.position;
 		Run(2);
 		Assert.Equal(at, enemy.transform.position);
-		Assert.Empty(Engine.scene.Where(obj => obj.tag == "enemyBullet"));
+		Assert.DoesNotContain(Engine.scene, obj => obj.tag == "enemyBullet");
+	}
+
+	[Fact]
+	public void AnEnemyWandersTurnsToItsMarkerAndClosesOnIt()
+	{
+		GameObject enemy = Enemy(20, 0);
+		Transform goTo = Find("goTo");
+		Assert.Null(goTo.parent);
+		Assert.True(System.Math.Abs(goTo.position.x - 20) <= 5 && System.Math.Abs(goTo.position.y) <= 5);
+		// at right angles to its heading, where a turn by the cosine never starts
+		Vector3 marker = goTo.position = enemy.transform.position + new Vector3(4, 0, 0);
+		Run(0.5f);
+		Vector3 ahead = goTo.position - enemy.transform.position;
+		Assert.True(Vector3.Dot(enemy.transform.up, ahead.normalized) > 0.99f);
+		Assert.True(ahead.magnitude < 3);
+		Run(4);
+		Assert.NotEqual(marker, goTo.position);
+		Assert.DoesNotContain(Engine.scene, obj => obj.tag == "enemyBullet");
+
+		// within 5 units of the player the marker is the player's model
+		Enemy(3, 0);
+		Assert.True(Vector3.Distance(Find("playerModel").position, Find("goTo").position) < 0.1f);
+	}
+
+	[Fact]
+	public void AnEnemyInRangeShootsAtThePlayerAndPulses()
+	{
+		GameObject enemy = Enemy(3, 4);
+		GameObject shot = Engine.scene.Single(obj => obj.tag == "enemyBullet");
+		Vector3 aim = Find("playerModel").position - shot.transform.position;
+		aim.z = 0;
+		Assert.True(Vector3.Dot(shot.transform.up, aim.normalized) > 0.99f);
+		Assert.Equal(2, shot.GetComponent<bulletScript>().GetDamage());
+		float size = enemy.transform.localScale.x;
+		Run(1 / 60f);
+		Assert.True(enemy.transform.localScale.x > size);
+		var shots = new HashSet<GameObject> { shot };
+		for (int i = 0; i < 290; i++)
+		{
+			Run(1 / 60f);
+			shots.UnionWith(Engine.scene.Where(obj => obj.tag == "enemyBullet"));
+		}
+		Assert.Equal(2, shots.Count);
 	}
 }

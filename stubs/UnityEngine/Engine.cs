@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: the frame loop that the host drives, time, input and assets.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -14,6 +15,7 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		internal static readonly List<GameObject> doomed = new List<GameObject>();
 		static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
+		static readonly List<(MonoBehaviour behaviour, IEnumerator routine)> routines = new List<(MonoBehaviour, IEnumerator)>();
 		static HashSet<(GameObject, GameObject)> touching = new HashSet<(GameObject, GameObject)>();
 
 		// an asset for Resources.Load; a prefab leaves the scene
@@ -41,10 +43,24 @@ namespace UnityEngine
 			foreach (MonoBehaviour behaviour in Behaviours())
 				if (started.Contains(behaviour))
 					behaviour.SendMessage("Update");
+			// a routine goes on once its wait has passed, and ends with its object
+			foreach (var running in routines.ToList())
+				if (!running.behaviour.gameObject || Time.time >= ((running.routine.Current as WaitForSeconds)?.until ?? 0))
+				{
+					routines.Remove(running);
+					if (running.behaviour.gameObject)
+						Resume(running.behaviour, running.routine);
+				}
 			foreach (GameObject obj in doomed)
 				obj.Remove(true);
 			doomed.Clear();
 			started.RemoveWhere(behaviour => !behaviour.gameObject);
+		}
+
+		internal static void Resume(MonoBehaviour behaviour, IEnumerator routine)
+		{
+			if (routine.MoveNext())
+				routines.Add((behaviour, routine));
 		}
 
 		// tells both objects of each pair of colliders that starts to overlap in x and y

@@ -109,8 +109,10 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Component
 	{
+		// runs the routine up to its first yield; the frames resume it
 		public void StartCoroutine(IEnumerator routine)
 		{
+			Engine.Resume(this, routine);
 		}
 
 		// Unity calls Start, Update and the rest by name, private or not
@@ -206,8 +208,11 @@ namespace UnityEngine
 
 	public class WaitForSeconds
 	{
+		internal readonly float until;
+
 		public WaitForSeconds(float seconds)
 		{
+			until = Time.time + seconds;
 		}
 	}
 
