@@ -25,9 +25,14 @@ public static class Program
 				Console.WriteLine("unknown key: " + unknown);
 				continue;
 			}
-			for (int i = 0; i < frames; i++)
+			for (int i = 0; i < frames && !Engine.quit; i++)
 				Engine.Frame();
 			Print();
+			if (Engine.quit)
+			{
+				Console.WriteLine("quit");
+				return;
+			}
 		}
 	}
 
@@ -36,6 +41,7 @@ public static class Program
 		GameObject model = GameObject.Find("playerModel");
 		string ship = model ? $"({model.transform.position.x:F2}, {model.transform.position.y:F2})" : "destroyed";
 		Console.WriteLine($"time {Time.time:F2}  ship {ship}  enemies {Count(obj => obj.name == "Enemy")}  bullets {Count(obj => obj.tag == "bullet")}  enemy bullets {Count(obj => obj.tag == "enemyBullet")}");
+		Console.WriteLine("HUD: " + string.Join(", ", GUI.drawn.Select(box => $"{box.image?.name ?? box.text} at {box.rect.x},{box.rect.y} {box.rect.width}x{box.rect.height}")));
 	}
 
 	static int Count(Func<GameObject, bool> which) => Engine.scene.Count(which);

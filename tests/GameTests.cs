@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -203,5 +204,47 @@ public class GameTests
 			shots.UnionWith(Engine.scene.Where(obj => obj.tag == "enemyBullet"));
 		}
 		Assert.Equal(2, shots.Count);
+	}
+
+	[Fact]
+	public void TheHudShowsHealthAndScore()
+	{
+		Enemy(40, 40);
+		Assert.Equal(new[] { 200f, 200f }, GUI.drawn.Take(2).Select(box => box.rect.width));
+		Player.TakeDamage(30);
+		Player.AddScore(1);
+		Run(1 / 60f);
+		Assert.Equal(new[] { 200f, 140f }, GUI.drawn.Take(2).Select(box => box.rect.width));
+		Assert.Equal("Score: 1", GUI.drawn[2].text);
+	}
+
+	[Fact]
+	public void RAndAScoreOf30RestartTheLevel()
+	{
+		Load();
+		Player.AddScore(30);
+		Run(2 / 60f);
+		Assert.Equal(0, Player.GetScore());
+		Player.TakeDamage(10);
+		Run(1 / 60f, KeyCode.R);
+		Run(1 / 60f);
+		Assert.Equal(100, Player.GetHealth());
+		Assert.Equal(36, All("Enemy").Length);
+	}
+
+	[Fact]
+	public void TheExampleRefusesAnUnknownKeyAndEscapeQuits()
+	{
+		var output = new StringWriter();
+		System.Console.SetOut(output);
+		System.Console.SetIn(new StringReader("W 60\nfoo 5\nEscape 1\n60\n"));
+		Time.time = 0;
+		Program.Main();
+		Engine.quit = false;
+		string[] lines = output.ToString().Split(System.Environment.NewLine);
+		Assert.Equal("unknown key: foo", lines[2]);
+		Assert.StartsWith("time 1.02", lines[3]);
+		Assert.Equal("quit", lines[5]);
+		Assert.Equal(7, lines.Length);
 	}
 }

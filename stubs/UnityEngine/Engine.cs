@@ -12,6 +12,8 @@ namespace UnityEngine
 		public static readonly List<GameObject> scene = new List<GameObject>();
 		public static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		public static bool quit;
+		internal static string nextLevel;
 		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		internal static readonly List<GameObject> doomed = new List<GameObject>();
 		static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
@@ -30,6 +32,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject obj in scene.ToList())
 				obj.Remove(true);
+			nextLevel = null;
 			levels[name]();
 		}
 
@@ -51,10 +54,16 @@ namespace UnityEngine
 					if (running.behaviour.gameObject)
 						Resume(running.behaviour, running.routine);
 				}
+			GUI.drawn.Clear();
+			foreach (MonoBehaviour behaviour in Behaviours())
+				if (started.Contains(behaviour))
+					behaviour.SendMessage("OnGUI");
 			foreach (GameObject obj in doomed)
 				obj.Remove(true);
 			doomed.Clear();
 			started.RemoveWhere(behaviour => !behaviour.gameObject);
+			if (nextLevel != null)
+				Load(nextLevel);
 		}
 
 		internal static void Resume(MonoBehaviour behaviour, IEnumerator routine)
@@ -105,12 +114,16 @@ namespace UnityEngine
 
 	public static class Application
 	{
+		// the host ends its run
 		public static void Quit()
 		{
+			Engine.quit = true;
 		}
 
+		// at the end of the frame
 		public static void LoadLevel(string name)
 		{
+			Engine.nextLevel = name;
 		}
 	}
 
@@ -121,20 +134,38 @@ namespace UnityEngine
 
 	public static class GUI
 	{
+		// what the frame's OnGUI calls drew, in screen coordinates after clipping
+		public static readonly List<(Rect rect, Texture2D image, string text)> drawn = new List<(Rect, Texture2D, string)>();
+		static readonly Stack<Rect> groups = new Stack<Rect>();
+
+		// a rectangle of the innermost group, offset into the screen and clipped to the group
+		static Rect Place(Rect position)
+		{
+			Rect group = groups.Count > 0 ? groups.Peek() : new Rect(0, 0, Screen.width, Screen.height);
+			float x = Math.Max(group.x, group.x + position.x), y = Math.Max(group.y, group.y + position.y);
+			float right = Math.Min(group.x + group.width, group.x + position.x + position.width);
+			float bottom = Math.Min(group.y + group.height, group.y + position.y + position.height);
+			return new Rect(x, y, Math.Max(0, right - x), Math.Max(0, bottom - y));
+		}
+
 		public static void BeginGroup(Rect position)
 		{
+			groups.Push(Place(position));
 		}
 
 		public static void EndGroup()
 		{
+			groups.Pop();
 		}
 
 		public static void Box(Rect position, Texture2D image, GUIStyle style)
 		{
+			drawn.Add((Place(position), image, null));
 		}
 
 		public static void Box(Rect position, string text)
 		{
+			drawn.Add((Place(position), null, text));
 		}
 	}
 }
