@@ -43,9 +43,7 @@ namespace UnityEngine
 				if (started.Add(behaviour))
 					behaviour.SendMessage("Start");
 			Contacts();
-			foreach (MonoBehaviour behaviour in Behaviours())
-				if (started.Contains(behaviour))
-					behaviour.SendMessage("Update");
+			Send("Update");
 			// a routine goes on once its wait has passed, and ends with its object
 			foreach (var running in routines.ToList())
 				if (!running.behaviour.gameObject || Time.time >= ((running.routine.Current as WaitForSeconds)?.until ?? 0))
@@ -55,9 +53,7 @@ namespace UnityEngine
 						Resume(running.behaviour, running.routine);
 				}
 			GUI.drawn.Clear();
-			foreach (MonoBehaviour behaviour in Behaviours())
-				if (started.Contains(behaviour))
-					behaviour.SendMessage("OnGUI");
+			Send("OnGUI");
 			foreach (GameObject obj in doomed)
 				obj.Remove(true);
 			doomed.Clear();
@@ -90,6 +86,14 @@ namespace UnityEngine
 					}
 				}
 			touching = now;
+		}
+
+		// calls the method on every behaviour that has started
+		static void Send(string methodName)
+		{
+			foreach (MonoBehaviour behaviour in Behaviours())
+				if (started.Contains(behaviour))
+					behaviour.SendMessage(methodName);
 		}
 
 		static List<MonoBehaviour> Behaviours() => scene.SelectMany(obj => obj.behaviours).ToList();

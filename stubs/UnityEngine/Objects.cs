@@ -184,11 +184,8 @@ namespace UnityEngine
 
 	public class Material
 	{
-		public Shader shader;
-
 		public Material(Shader shader)
 		{
-			this.shader = shader;
 		}
 	}
 
