@@ -31,8 +31,8 @@ public class UIScript : MonoBehaviour {
 	void Update () {
 	
 
-		// The player object is destroyed after its death animation, so this check keeps the last
-		// health value instead of failing on a missing object.
+		// The player object stays after its death animation; this check keeps the last health
+		// value should it ever be missing.
 		if(m_player)
 			m_healthVal = m_player.GetComponent<playerScript>().GetHealth();
 	}

@@ -68,7 +68,7 @@ public class playerCollisionScript : MonoBehaviour {
 	public float ChangeAlpha()
 	{
 		// playerScript calls this every dying frame; it fades the model by 0.05 a frame and
-		// returns the new alpha so the caller knows when to destroy the player.
+		// returns the new alpha so the caller knows when to destroy the model.
 		GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, GetComponent<SpriteRenderer>().color.a - 0.05f);
 		return GetComponent<SpriteRenderer>().color.a;
 	}

@@ -52,6 +52,13 @@ public class playerScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
+		// once the model is gone only restart and quit are left
+		if (!m_playerModel)
+		{
+			OtherStuff();
+			return;
+		}
+
 		MoveInput();
 
 		WeaponSelect();
@@ -267,9 +274,9 @@ public class playerScript : MonoBehaviour {
 	{
 		// play dead animation and destory object once played
 		m_playerModel.transform.localScale += new Vector3(50, 50, 0) * Time.deltaTime;
-		// The player object is destroyed only once the model has faded out; Update keeps running
-		// until that happens.
+		// The model is destroyed once it has faded out; the player object stays so that R and
+		// Escape still work.
 		if (m_playerModel.GetComponent<playerCollisionScript>().ChangeAlpha() <= 0)
-			Destroy(this.gameObject);
+			Destroy(m_playerModel);
 	}
 }

@@ -156,11 +156,15 @@ public class GameTests
 		Assert.True(Find("playerModel").localScale.x > 1);
 		Assert.True(Find("playerModel").GetComponent<SpriteRenderer>().color.a < 1);
 		Run(1);
-		Assert.Null(GameObject.Find("player"));
+		Assert.Null(GameObject.Find("playerModel"));
 		Vector3 at = enemy.transform.position;
 		Run(2);
 		Assert.Equal(at, enemy.transform.position);
 		Assert.DoesNotContain(Engine.scene, obj => obj.tag == "enemyBullet");
+		// R still restarts once the ship is gone
+		Run(1 / 60f, KeyCode.R);
+		Run(1 / 60f);
+		Assert.Equal(100, Player.GetHealth());
 	}
 
 	[Fact]
