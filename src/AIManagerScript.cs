@@ -15,7 +15,7 @@ public class AIManagerScript : MonoBehaviour
 		{
 			for (int j = -18; j < 18; j += 6)
 			{
-				Instantiate(m_enemy, new Vector3((float)i, (float)j, 0.95f), m_enemy.transform.rotation);
+				Instantiate(m_enemy, new Vector3(i, j, 0.95f), m_enemy.transform.rotation);
 			}
 
 		}

@@ -22,8 +22,7 @@ public class UIScript : MonoBehaviour {
 		m_healthTexture = Resources.Load("healthTexture") as Texture2D;
 		m_backgroundTexture = Resources.Load("healthBackground") as Texture2D;
 
-		int score = 0;
-		m_scoreStr = "Score: " + score.ToString();
+		m_scoreStr = "Score: 0";
 
 	}
 	

@@ -221,7 +221,7 @@ public class enemyScript : MonoBehaviour {
 		{
 			// One point per kill goes to the player script on the player object, not on the model.
 			m_playerCode.GetComponent<playerScript>().AddScore(1);
-			Destroy(m_goTo.gameObject);
+			Destroy(m_goTo);
 			Destroy(this.gameObject);
 		}
 	}

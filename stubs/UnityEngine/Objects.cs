@@ -43,7 +43,6 @@ namespace UnityEngine
 			Engine.scene.Add(this);
 		}
 
-		public GameObject gameObject => this;
 		public Renderer renderer => GetComponent<Renderer>();
 
 		public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
