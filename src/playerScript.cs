@@ -55,7 +55,7 @@ public class playerScript : MonoBehaviour {
 		// once the model is gone only restart and quit are left
 		if (!m_playerModel)
 		{
-			OtherStuff();
+			QuitOrRestart();
 			return;
 		}
 
@@ -101,7 +101,7 @@ public class playerScript : MonoBehaviour {
             Dead();
         }
 
-		OtherStuff();
+		QuitOrRestart();
 	}
 
 	// how the player gets input
@@ -229,8 +229,8 @@ public class playerScript : MonoBehaviour {
         }
 	}
 
-	// other functions
-	void OtherStuff()
+	// quit or restart the game
+	void QuitOrRestart()
 	{
 		// exit the game when escape pressed
 		if (Input.GetKey(KeyCode.Escape))
